@@ -25,7 +25,7 @@ namespace articleoreUpdater
             Console.WriteLine("Starting to download new version...");
             WebClient clientVersion = new WebClient();
 
-            String[] linkGit = clientVersion.DownloadString("https://updates.example/articleore/version.txt").Split('\n');
+            String[] linkGit = clientVersion.DownloadString(Environment.GetEnvironmentVariable("ARTICLEORE_VERSION_URL") ?? "https://updates.example/articleore/version.txt").Split('\n');
 
             WebClient client = new WebClient();
             client.DownloadFileCompleted += new AsyncCompletedEventHandler(Client_DownloadFileCompleted);
@@ -36,6 +36,7 @@ namespace articleoreUpdater
 
         private static void Client_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
         {
+            Console.Write("\r" + e.ProgressPercentage + "%");
         }
 
         private static void clearFolder(string FolderName)
